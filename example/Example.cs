@@ -76,8 +76,10 @@ public static class Example {
 			if (screen.gameObject.activeInHierarchy)
 				Console.WriteLine(screen.name + ": " + string.Join(" | ", new[] { "_tempo", "_acertos", "_tentativas" }.Select(n => screen.FindChild(n).GetComponent<TextMesh>().text)));
 		if (selection.botoes.gameObject.activeInHierarchy)
-			foreach (string button in new[] { "Botao_r", "Botao_m" })
-				Console.WriteLine(button + " at " + selection.botoes.FindChild(button).position.x.ToString(CultureInfo.InvariantCulture) + " " + selection.botoes.FindChild(button).position.z.ToString(CultureInfo.InvariantCulture));
+			foreach (string button in new[] { "Botao_r", "Botao_m" }){
+				Vector3 point = selection.botoes.FindChild(button).position;
+				Console.WriteLine(FormattableString.Invariant($"{button} at {point.x} {point.z}"));
+			}
 	}
 
 	// The level "jogoMemoria", as its scene holds it
