@@ -77,7 +77,11 @@ public class GameTests {
 		GameObject[] pair = Play().Where(c => c.name == Cards()[0].name).ToArray();
 		Click(pair[0]);
 		Click(pair[1]);
+		Example.Command("wait 1");
+		Click(pair[0]);
+		Click(pair[1]);
 		Example.Command("wait 6");
+		Assert.Equal(18, Example.selection.cardsLeft);
 		Assert.Equal("20", Example.selection.scoreGUI.text);
 		Assert.False(pair[0] || pair[1]);
 		Assert.All(Example.selection.uniCard, b => Assert.Equal(b.name == pair[0].name, b.activeInHierarchy));

@@ -56,8 +56,13 @@ namespace UnityEngine {
 		public Transform transform;
 	}
 
+	// Rays pass through a disabled collider
+	public class Collider : Component {
+		public bool enabled = true;
+	}
+
 	// A box of this size, centred on its object
-	public class BoxCollider : Component {
+	public class BoxCollider : Collider {
 		public Vector3 size;
 	}
 
@@ -74,13 +79,13 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		// The nearest BoxCollider of an active object that the ray crosses within maxDistance
+		// The nearest enabled BoxCollider of an active object that the ray crosses within maxDistance
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance){
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
 			foreach (GameObject o in Player.objects.Where(o => o.activeInHierarchy)){
 				BoxCollider box = o.GetComponent<BoxCollider>();
-				float distance = box == null ? -1 : Distance(ray, o.transform.position, box.size);
+				float distance = box == null || !box.enabled ? -1 : Distance(ray, o.transform.position, box.size);
 				if (distance >= 0 && distance <= nearest){
 					nearest = distance;
 					hitInfo.transform = o.transform;

@@ -147,6 +147,9 @@ public class cardSelection : MonoBehaviour {
 		if(matchOne.name == matchTwo.name){
 			//Informações de acerto a primeira vista
 			count_time = false;
+			//Desativa os colliders para que as cartas acertadas não sejam clicadas de novo
+			matchOne.GetComponent<Collider>().enabled = false;
+			matchTwo.GetComponent<Collider>().enabled = false;
 			StartCoroutine(DestruirObjeto(matchOne, matchTwo)); //Função que destroiem as cartas de acerto.
 			// Decrement the cardsLeft to keep track of the game
 			cardsLeft -= 2;
