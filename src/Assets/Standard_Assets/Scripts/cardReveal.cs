@@ -10,11 +10,11 @@ public class cardReveal : MonoBehaviour {
 	
 	public virtual IEnumerator Start (){
 		//Aqui é feito a busca pelo plano de sombra para desativar ele na hora da revelação inicial das cartas
-		var findShadowPlane = ((GameObject)transform.parent.gameObject).GetComponentsInChildren(typeof(Transform));
+		var findShadowPlane = transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		for(var i=0;i<findShadowPlane.Length;i++)
 		{
-			if((findShadowPlane[i] as Transform).gameObject.name.Equals("shadowPlane(Clone)"))
-				thisShadowPlane = (findShadowPlane[i] as Transform).gameObject;	
+			if(findShadowPlane[i].gameObject.name.Equals("shadowPlane(Clone)"))
+				thisShadowPlane = findShadowPlane[i].gameObject;	
 		}
 		//Aqui é feito a revelação inicial das cartas, ou seja, ao iniciar a fase é chamado a função abaixo
 		yield return StartCoroutine("reveal");
@@ -29,9 +29,9 @@ public class cardReveal : MonoBehaviour {
 		yield return new WaitForSeconds (8f);
 		//Depois de revelar no Animation desligo o plano de sombras
 		thisShadowPlane.GetComponent<Renderer>().enabled = false;
-		yield return new WaitForSeconds ((GetComponent<Animation>())["reveal"].length);
+		yield return new WaitForSeconds (GetComponent<Animation>()["reveal"].length);
 		GetComponent<Animation>().Play ("hide");
-		yield return new WaitForSeconds ((GetComponent<Animation>())["hide"].length/1.2f);
+		yield return new WaitForSeconds (GetComponent<Animation>()["hide"].length/1.2f);
 		//E ligo ele novamente no Animation
 		thisShadowPlane.GetComponent<Renderer>().enabled = true;
 	}

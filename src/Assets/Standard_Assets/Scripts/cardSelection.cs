@@ -97,11 +97,11 @@ public class cardSelection : MonoBehaviour {
 	//Revela primeira carta, coloco no vetor GameObject matchOne. 
 	public virtual IEnumerator revealCardOne (){
 		matchOne = hit.transform.gameObject;
-		findShadowPlane = ((GameObject)matchOne.transform.parent.gameObject).GetComponentsInChildren(typeof(Transform));
+		findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		foreach(Transform shadowPlane in (findShadowPlane as IEnumerable)){
-			if((shadowPlane as Transform).gameObject.name == "shadowPlane(Clone)")
+			if(shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
-				thisShadowPlaneOne = (shadowPlane as Transform).gameObject;
+				thisShadowPlaneOne = shadowPlane.gameObject;
 			}
 		}
 		// make first card selected to be revealed
@@ -119,11 +119,11 @@ public class cardSelection : MonoBehaviour {
 		// Save the second card
 		
 		matchTwo = hit.transform.gameObject;
-		findShadowPlane = ((GameObject)matchTwo.transform.parent.gameObject).GetComponentsInChildren(typeof(Transform));
+		findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		foreach(Transform shadowPlane in (findShadowPlane as IEnumerable)){
-			if((shadowPlane as Transform).gameObject.name == "shadowPlane(Clone)")
+			if(shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
-				thisShadowPlaneTwo = (shadowPlane as Transform).gameObject;
+				thisShadowPlaneTwo = shadowPlane.gameObject;
 			}
 		}
 		
@@ -169,7 +169,7 @@ public class cardSelection : MonoBehaviour {
 				//Atualiza a pontuação na tela
 				scoreGUI.text = string.Empty + score;
 				// Give time for first card to flip down before animating second card
-				yield return new WaitForSeconds ((matchTwo.GetComponent<Animation>()["hide"].length)/1.2f); 
+				yield return new WaitForSeconds (matchTwo.GetComponent<Animation>()["hide"].length/1.2f); 
 				//Ligo os planos de sombra já que estão escondidos, já que as cartas acima foram viradas, para cobrir as cartas.
 				thisShadowPlaneOne.GetComponent<Renderer>().enabled = true;
 				thisShadowPlaneTwo.GetComponent<Renderer>().enabled = true;
