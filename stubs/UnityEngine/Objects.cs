@@ -114,10 +114,6 @@ namespace UnityEngine {
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent (Type type){
-			return gameObject.components.FirstOrDefault(type.IsInstanceOfType);
-		}
-
 		internal Component Clone (GameObject owner){
 			Component clone = (Component)MemberwiseClone();
 			clone.gameObject = owner;

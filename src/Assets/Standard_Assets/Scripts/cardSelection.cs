@@ -186,9 +186,9 @@ public class cardSelection : MonoBehaviour {
 		//Desativo os botões, inutilizando o jogo
 		ElementosJogo.gameObject.SetActive(false);
 		ganharGUI.gameObject.SetActive(true); //Ativo a tela onde mostrar os informes do jogador, desativada do inicio do jogo
-		((TextMesh)ganharGUI.FindChild("_tempo").GetComponent(typeof(TextMesh))).text = "Tempo: "+ timeTotal;
-		((TextMesh)ganharGUI.FindChild("_acertos").GetComponent(typeof(TextMesh))).text = "Acertos: "+ acertos;
-		((TextMesh)ganharGUI.FindChild("_tentativas").GetComponent(typeof(TextMesh))).text = "Tentativas: "+ score;
+		ganharGUI.FindChild("_tempo").GetComponent<TextMesh>().text = "Tempo: "+ timeTotal;
+		ganharGUI.FindChild("_acertos").GetComponent<TextMesh>().text = "Acertos: "+ acertos;
+		ganharGUI.FindChild("_tentativas").GetComponent<TextMesh>().text = "Tentativas: "+ score;
 		//Desativo bordinhas laranjas
 		cartas_acertou.gameObject.SetActive(false);
 		//Droppa os botões para que o jogador possa jogar novamente ou voltar ao jogo, já que desativei ele um pouco acima
@@ -203,9 +203,9 @@ public class cardSelection : MonoBehaviour {
 		//Desativo os botões, inutilizando o jogo
 		ElementosJogo.gameObject.SetActive(false);
 		perderGUI.gameObject.SetActive(true); //Ativo a tela onde mostrar os informes do jogador, desativada do inicio do jogo
-		((TextMesh)perderGUI.FindChild("_tempo").GetComponent(typeof(TextMesh))).text = "Tempo: "+ timeTotal;
-		((TextMesh)perderGUI.FindChild("_acertos").GetComponent(typeof(TextMesh))).text = "Acertos: "+ acertos;
-		((TextMesh)perderGUI.FindChild("_tentativas").GetComponent(typeof(TextMesh))).text = "Tentativas: "+ score;
+		perderGUI.FindChild("_tempo").GetComponent<TextMesh>().text = "Tempo: "+ timeTotal;
+		perderGUI.FindChild("_acertos").GetComponent<TextMesh>().text = "Acertos: "+ acertos;
+		perderGUI.FindChild("_tentativas").GetComponent<TextMesh>().text = "Tentativas: "+ score;
 		//Desativo bordinhas laranjas
 		cartas_acertou.gameObject.SetActive(false);
 		//Droppa os botões para que o jogador possa jogar novamente ou voltar ao jogo, já que desativei ele um pouco acima
