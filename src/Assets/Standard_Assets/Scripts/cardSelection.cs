@@ -35,7 +35,7 @@ public class cardSelection : MonoBehaviour {
 	public int timeTotal; //Tempo do jogador
 	public int score = 20; //Pontuação do jogador
 	
-	// Ac Prevents the counter from starting too early
+	// Prevents the counter from starting too early
 	public int start_time =8; //Tem dar 8 para primeira revelação de cartas
 	public bool count_time = true; //Iniciar contagem apenas com cartas reveladas
 	
