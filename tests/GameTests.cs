@@ -1,4 +1,4 @@
-// The game's jobs, played through the level "jogoMemoria" as the example builds it. The tests share the
+// What the game does, played through the level "jogoMemoria" as the example builds it. The tests share the
 // stand-in's one scene, so they stay in this one class, which xunit never runs in parallel with itself.
 using System;
 using System.Linq;
